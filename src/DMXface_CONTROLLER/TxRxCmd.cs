@@ -1,0 +1,11 @@
+namespace DMXface_CONTROLLER
+{
+    enum TxRxCmd : byte
+    {			// ADMINISTRATION COMMANDS     general
+        /// <summary>
+        /// Get and Set are adjacent codes, 0x28 and 0x29.
+        /// </summary>
+        _Get=(byte)0x28,
+        _Set=(byte)0x29,
+    }
+}
