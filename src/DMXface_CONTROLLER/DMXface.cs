@@ -340,6 +340,10 @@ namespace DMXface_CONTROLLER
                         com_status = setINPORT((byte)CHANNELnr_unsigned, DATA[0], true);
                     }
                     return com_status;
+                // OUTPORT
+                case 0x7000:
+                    com_status = setOUTPORTbyNUMBER((byte)(OBJNR - 0x7000), DATA[0], ASYNC_RX);
+                    return com_status;
                 // Trigger
                 case 0x6000:
                     CHANNELnr_unsigned = OBJNR - 0x6000;

@@ -7,7 +7,9 @@ namespace DMXface_CONTROLLER
         NOT_SELECTED = 0,
         DMXfaceXH,
         DMXfaceXP,
-        DMXfaceXE
+        DMXfaceXE,
+        DMXface8I,
+        DMXface4I
     }
 
     public enum DMXfaceTYPES
