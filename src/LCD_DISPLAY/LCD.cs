@@ -74,7 +74,7 @@ namespace LCD_DISPLAY {
         LCDobjects.LCDobject_INITIALIZE(i);
       int CELL_X = bmpLCD.Width / RASTER_X;
       int CELL_Y = bmpLCD.Height / RASTER_Y;
-      bool[,] USED = new bool[RASTER_X + 1, RASTER_Y + 1];
+      bool[,] USED = new bool[RASTER_X, RASTER_Y];
       _LCD_PAGE ONE = new _LCD_PAGE();
       ONE.OBJ = new _LCD_OBJECT[1];
       _LCD_OBJECT[] OBJ = DMXface.LCD_DATA.PAGE[PAGE].OBJ;
