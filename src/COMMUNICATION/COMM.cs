@@ -576,14 +576,12 @@ namespace COMMUNICATION
                         switch (RX_ERROR)
                         {
                             case COMM_ERRORS.OK:
-
-                                break;
-
                             // not complete
                             case COMM_ERRORS.DATA_FRAME_NOT_COMPLETE:
-                                // Counts cycles, not milliseconds. After 51 incomplete results the
-                                // partial frame is thrown away so a truncated frame cannot block
-                                // the receiver.
+                                // Counts cycles, not milliseconds, also those in which no new
+                                // byte came. After 51 cycles with a partial frame it is thrown
+                                // away so a truncated frame cannot block the receiver.
+                                if (RX_STATUS != _RX_STATUS.RX_RECEIVING) break;
                                 TIMER_STUCK_FRAME++;
                                 if (TIMER_STUCK_FRAME > 50)
                                 {
@@ -689,6 +687,8 @@ namespace COMMUNICATION
             }
             catch
             {
+                // the failed client's socket is released before the next attempt makes a new one
+                if (MyClient != null) MyClient.Close();
                 CONN_STATUS = G_STATUS.CLOSED_ERR;
                 TIMER_RECONNECT = 5000;
             }
@@ -699,7 +699,7 @@ namespace COMMUNICATION
             RX_RESET();
 
             // Each step must return 0, the D2XX success code, before the next runs. Any failure
-            // ends in CLOSED_ERR with a 5000 ms retry.
+            // ends in CLOSED_ERR with a 5000 ms retry, with the device closed again.
             if (FT_OpenBGETDEVICEySerialNumber(COMMchannels[COMMindex].DEVserial, FT_OPEN_BY_SERIAL_NUMBER, ref USB_HANDLE) == 0)
             {
                 if (FT_ResetDevice(USB_HANDLE) == 0)
@@ -717,6 +717,8 @@ namespace COMMUNICATION
                         }
                     }
                 }
+                // opened, but a later step failed: closed again, so the next attempt can open it
+                FT_Close(USB_HANDLE);
             }
             CONN_STATUS = G_STATUS.CLOSED_ERR;
             CONNECTION_LOST = true;
@@ -840,7 +842,7 @@ namespace COMMUNICATION
                         {
                             STREAM.Read(BufferRx, 0, BytesToRead);
                         }
-                        catch { Console.WriteLine("Error, Client Receive LEN = 0"); }
+                        catch { Console.WriteLine("Error, Client Receive LEN = 0"); throw; }
 
                         return RX_PROTOCOLL_CHECK(ref BufferRx);
                     }
@@ -850,8 +852,10 @@ namespace COMMUNICATION
                 {
                     uint Available = 0;
                     COMM_ERRORS FTDI_ERROR = (COMM_ERRORS)FT_GetQueueStatus(USB_HANDLE, ref Available);
-                    // A queue-status error is treated like an empty queue rather than reported.
-                    if (FTDI_ERROR != 0 || Available == 0)
+                    // A queue-status error flags the link so the controller thread closes it and
+                    // reconnects.
+                    if (FTDI_ERROR != 0) { CONN_STATUS = G_STATUS.ERRROR_DETECT; return FTDI_ERROR; }
+                    if (Available == 0)
                     {
                         return COMM_ERRORS.OK;
                     }
@@ -1228,10 +1232,10 @@ namespace COMMUNICATION
                     System.Array.Copy(DATEN, 0, BYTES, 5, DATEN.Length);
                     BYTES[0] = 0x01; // STX
 
-                    // LEN holds only the payload length here, while incoming bus frames are parsed
-                    // with LEN including the two address bytes.
-                    BYTES[1] = (byte)(DATEN.Length & 0xFF); // LEN low
-                    BYTES[2] = (byte)(DATEN.Length >> 8); // LEN high 
+                    // LEN counts the two address bytes and the payload, as incoming bus frames are
+                    // parsed.
+                    BYTES[1] = (byte)((DATEN.Length + 2) & 0xFF); // LEN low
+                    BYTES[2] = (byte)((DATEN.Length + 2) >> 8); // LEN high 
 
 
                     BYTES[3] = TO_BUS_ADDRESS;
@@ -1274,7 +1278,8 @@ namespace COMMUNICATION
                     else
                     if (FD_ERR != COMM_ERRORS.DATA_FRAME_NOT_COMPLETE)
                     {
-                        TIMER_TIMEOUT = 0;
+                        // a bad frame is dropped, so the next send starts from an empty buffer
+                        RX_RESET();
                         return FD_ERR;
                     }
                 }

@@ -35,6 +35,7 @@ namespace CUE_SENDING
         public static _CUE_ENTRY[] CUE_ENTRY;
         static int CUE_TX_PTR;
         static bool CUE_ON;
+        static readonly object CUE_LOCK = new object();
         public static int CUE_BREAK_CYCLES;
 
 
@@ -73,49 +74,53 @@ namespace CUE_SENDING
             bool fin = false;
             int EMPTYpos = -1;
             //
-            for (int i = 0; i < CUE_ENTRY.Length - 1; i++)
+            // the sender thread sends and frees a slot under the same lock
+            lock (CUE_LOCK)
             {
-                if (CUE_ENTRY[i].GETset == _GET_SET.EMPTY & EMPTYpos < 0)
+                for (int i = 0; i < CUE_ENTRY.Length; i++)
                 {
-                    EMPTYpos = i;
-                }
-
-                // The first match is overwritten in place and any later duplicate is freed,
-                // leaving at most one entry per kind and object.
-                if (CUE_ENTRY[i].GETset == GETorSET && CUE_ENTRY[i].OBJECTnumber == OBJECT_NR)
-                {
-                    if (fin)
+                    if (CUE_ENTRY[i].GETset == _GET_SET.EMPTY & EMPTYpos < 0)
                     {
-                        CUE_ENTRY[i].GETset = _GET_SET.EMPTY;
+                        EMPTYpos = i;
                     }
-                    else
+
+                    // The first match is overwritten in place and any later duplicate is freed,
+                    // leaving at most one entry per kind and object.
+                    if (CUE_ENTRY[i].GETset == GETorSET && CUE_ENTRY[i].OBJECTnumber == OBJECT_NR)
                     {
-                        CUE_ENTRY[i].OBJECTnumber = OBJECT_NR;
-                        CUE_ENTRY[i].DATAtype = DATA_TYPE;
-                        CUE_ENTRY[i].DATAlength = DATAlength;
-                        if (GETorSET == _GET_SET.SET && SEND_DATA != null)
+                        if (fin)
                         {
-                            // Entries hold 10 data bytes, so SEND_DATA longer than that makes
-                            // Array.Copy throw.
-                            Array.Copy(SEND_DATA, CUE_ENTRY[i].DATA, SEND_DATA.Length);
+                            CUE_ENTRY[i].GETset = _GET_SET.EMPTY;
                         }
-                        // GETset is set last, after the data is in place, because the sender
-                        // thread treats a non-EMPTY slot as ready to send.
-                        CUE_ENTRY[i].GETset = GETorSET;
-                        fin = true;
-                    }//-if
+                        else
+                        {
+                            CUE_ENTRY[i].OBJECTnumber = OBJECT_NR;
+                            CUE_ENTRY[i].DATAtype = DATA_TYPE;
+                            CUE_ENTRY[i].DATAlength = DATAlength;
+                            if (GETorSET == _GET_SET.SET && SEND_DATA != null)
+                            {
+                                // Entries hold 10 data bytes, so SEND_DATA longer than that makes
+                                // Array.Copy throw.
+                                Array.Copy(SEND_DATA, CUE_ENTRY[i].DATA, SEND_DATA.Length);
+                            }
+                            // GETset is set last, after the data is in place, because the sender
+                            // thread treats a non-EMPTY slot as ready to send.
+                            CUE_ENTRY[i].GETset = GETorSET;
+                            fin = true;
+                        }//-if
+                    }
                 }
-            }
-            if (fin == false)
-            {
-                if (EMPTYpos >= 0)
+                if (fin == false)
                 {
-                    CUE_ENTRY[EMPTYpos].OBJECTnumber = OBJECT_NR;
-                    CUE_ENTRY[EMPTYpos].DATAtype = DATA_TYPE;
-                    CUE_ENTRY[EMPTYpos].DATAlength = DATAlength;
-                    if (GETorSET == _GET_SET.SET && SEND_DATA != null) { Array.Copy(SEND_DATA, CUE_ENTRY[EMPTYpos].DATA, SEND_DATA.Length); }
-                    CUE_ENTRY[EMPTYpos].GETset = GETorSET;
-                    fin = true;
+                    if (EMPTYpos >= 0)
+                    {
+                        CUE_ENTRY[EMPTYpos].OBJECTnumber = OBJECT_NR;
+                        CUE_ENTRY[EMPTYpos].DATAtype = DATA_TYPE;
+                        CUE_ENTRY[EMPTYpos].DATAlength = DATAlength;
+                        if (GETorSET == _GET_SET.SET && SEND_DATA != null) { Array.Copy(SEND_DATA, CUE_ENTRY[EMPTYpos].DATA, SEND_DATA.Length); }
+                        CUE_ENTRY[EMPTYpos].GETset = GETorSET;
+                        fin = true;
+                    }
                 }
             }
             //
@@ -130,27 +135,31 @@ namespace CUE_SENDING
             //
             while (CUE_ON == true)
             {
+                fin = false;
                 if (CUE_BREAK_CYCLES <= 0)
                 {
                     for (int i = 0; i < CUE_ENTRY.Length; i++)
                     {
-                        switch (CUE_ENTRY[CUE_TX_PTR].GETset)
+                        lock (CUE_LOCK)
                         {
-                            case _GET_SET.SET:
-                                DMXface_CONTROLLER.DMXface.SET_OBJECT_VALUE(CUE_ENTRY[CUE_TX_PTR].OBJECTnumber, ref CUE_ENTRY[CUE_TX_PTR].DATA, CUE_ENTRY[CUE_TX_PTR].DATAlength, CUE_ENTRY[CUE_TX_PTR].DATAtype, true);
-                                // The slot is freed after the call returns, so a request merged
-                                // into it during the send is lost.
-                                CUE_ENTRY[CUE_TX_PTR].GETset = _GET_SET.EMPTY;
-                                fin = true;
-                                break;
-                            case _GET_SET.GET:
-                                DMXface_CONTROLLER.DMXface.GET_OBJECT_VALUE(CUE_ENTRY[CUE_TX_PTR].OBJECTnumber, CUE_ENTRY[CUE_TX_PTR].DATAtype, true);
-                                CUE_ENTRY[CUE_TX_PTR].GETset = _GET_SET.EMPTY;
-                                fin = true;
-                                break;
-                            case _GET_SET.EMPTY:
-                                break;
-                        }//-switch
+                            switch (CUE_ENTRY[CUE_TX_PTR].GETset)
+                            {
+                                case _GET_SET.SET:
+                                    DMXface_CONTROLLER.DMXface.SET_OBJECT_VALUE(CUE_ENTRY[CUE_TX_PTR].OBJECTnumber, ref CUE_ENTRY[CUE_TX_PTR].DATA, CUE_ENTRY[CUE_TX_PTR].DATAlength, CUE_ENTRY[CUE_TX_PTR].DATAtype, true);
+                                    // The slot is freed after the call returns; ADD_CUE_ELEMENT
+                                    // waits for the lock, so nothing is merged into it meanwhile.
+                                    CUE_ENTRY[CUE_TX_PTR].GETset = _GET_SET.EMPTY;
+                                    fin = true;
+                                    break;
+                                case _GET_SET.GET:
+                                    DMXface_CONTROLLER.DMXface.GET_OBJECT_VALUE(CUE_ENTRY[CUE_TX_PTR].OBJECTnumber, CUE_ENTRY[CUE_TX_PTR].DATAtype, true);
+                                    CUE_ENTRY[CUE_TX_PTR].GETset = _GET_SET.EMPTY;
+                                    fin = true;
+                                    break;
+                                case _GET_SET.EMPTY:
+                                    break;
+                            }//-switch
+                        }
                         //
                         CUE_TX_PTR++;
                         if (CUE_TX_PTR >= CUE_ENTRY.Length)

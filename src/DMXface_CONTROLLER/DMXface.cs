@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 using System.Threading;
 using COMMUNICATION;
 using MibeRix;
@@ -126,15 +127,16 @@ namespace DMXface_CONTROLLER
             {
                 return 0;
             }
-            // onlyNUMERIC turns '.' into ','. float.Parse uses the current culture, so the decimal
-            // separator is read correctly only where ',' is the culture's decimal mark. Elsewhere
-            // "1.5" can become 15. Text such as "-" or ",," throws FormatException here.
-            return float.Parse(numberraw);
+            // onlyNUMERIC turns ',' into '.', which the invariant culture reads as the decimal
+            // mark on every machine. Text such as "-" or ".." gives 0.
+            float value;
+            float.TryParse(numberraw, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            return value;
         }
 
         /// <summary>
         /// Keeps the leading run of digits, decimal marks and '-' signs, and stops at the first
-        /// other character. Example: "12.3 Sz" gives "12,3". A '-' is kept wherever it occurs, not
+        /// other character. Example: "12,3 Sz" gives "12.3". A '-' is kept wherever it occurs, not
         /// only at the start.
         /// </summary>
         public static string onlyNUMERIC(string DATA)
@@ -150,7 +152,7 @@ namespace DMXface_CONTROLLER
                 {
                     if ((DATA[cnt] == '.') | (DATA[cnt] == ','))
                     {
-                        numberraw += ',';
+                        numberraw += '.';
                     }
                     else
                     {
@@ -180,10 +182,9 @@ namespace DMXface_CONTROLLER
             {
                 // SZENE
                 case 0x0000:
-                    // Scene object numbers are based on CHANNEL-1 (see ELEMENTtoOBJECT_NR). This
-                    // subtracts another 1 before the call, while SET_OBJECT_VALUE adds 1. The two
-                    // paths therefore send different numbers for the same object.
-                    com_status = CALLSZENEorPG(OBJNR - 1, true);
+                    // Scene object numbers are based on CHANNEL-1 (see ELEMENTtoOBJECT_NR), so 1 is
+                    // added back before the call, as SET_OBJECT_VALUE does.
+                    com_status = CALLSZENEorPG(OBJNR + 1, true);
                     return com_status;
                 // PROGRAM
                 case 0x1000:
@@ -1071,7 +1072,7 @@ namespace DMXface_CONTROLLER
         public static COMM_ERRORS GET_TRIGGER_TIME(int TRIGGER_NUMBER0, bool ASYNC_RX = false)
         {
             if (TRIGGER_NUMBER0 < 0) return COMM_ERRORS.INVALID_ARGS;
-            // Reading accepts trigger numbers 0..79. The setters below also accept 80.
+            // Reading accepts trigger numbers 0..79, as the setters below do.
             if (TRIGGER_NUMBER0 >= 80) return COMM_ERRORS.INVALID_ARGS;
             COMM_ERRORS com_status;
             byte[] RXdata = new byte[0];
@@ -1119,7 +1120,7 @@ namespace DMXface_CONTROLLER
         public static COMM_ERRORS SET_TRIGGER_TIME(int TRIGGER_NUMBER0, bool ASYNC_RX = false)
         {
             if (TRIGGER_NUMBER0 < 0) return COMM_ERRORS.INVALID_ARGS;
-            if (TRIGGER_NUMBER0 > 80) return COMM_ERRORS.INVALID_ARGS;
+            if (TRIGGER_NUMBER0 >= 80) return COMM_ERRORS.INVALID_ARGS;
             COMM_ERRORS com_status;
             byte[] RXdata = new byte[0];
             byte[] TXdata = new byte[3] { 34, 1, (byte)TRIGGER_NUMBER0 };
@@ -1134,7 +1135,7 @@ namespace DMXface_CONTROLLER
         public static COMM_ERRORS SET_TRIGGER_TIME(int TRIGGER_NUMBER0, ref byte[] TIMER_DATA, bool ASYNC_RX = false)
         {
             if (TRIGGER_NUMBER0 < 0) return COMM_ERRORS.INVALID_ARGS;
-            if (TRIGGER_NUMBER0 > 80) return COMM_ERRORS.INVALID_ARGS;
+            if (TRIGGER_NUMBER0 >= 80) return COMM_ERRORS.INVALID_ARGS;
             COMM_ERRORS com_status;
             byte[] RXdata = new byte[0];
             byte[] TXdata = new byte[3] { 34, 1, (byte)TRIGGER_NUMBER0 };
@@ -1325,9 +1326,9 @@ namespace DMXface_CONTROLLER
             LCD_DATA.DATAfromLCD(PAGEindex, ref TXdata, 3);
             COMM_ERRORS COMinfo;
             COMinfo = COMM.SEND(TXdata, ref RXdata, 1500, 0);
-            // Pages 0..7 get an extra sub-command 2 after saving. Its timeout is 0, and the 100 ms
-            // sleep gives the device time to handle it. The save result is overwritten by this
-            // second send.
+            if (COMinfo != COMM_ERRORS.OK) return COMinfo;
+            // Pages 0..7 get an extra sub-command 2 after a successful save. Its timeout is 0, and
+            // the 100 ms sleep gives the device time to handle it.
             if (PAGEindex <= 7)
             {
                 COMinfo = COMM.SEND(new byte[] { (byte)26, (byte)2, (byte)PAGEindex }, ref RXdata, 0, myBUSADDRESS);

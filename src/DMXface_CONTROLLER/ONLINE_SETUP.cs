@@ -45,10 +45,10 @@ namespace DMXface_CONTROLLER
         public int LAST_SCENE_PG { get; set; }
         public int TIMER_STATUS { get; set; }
         public int DMX_MASTER { get; set; }
-        void New()
+        public _STATUS()
         {
             INITALIZE();
-        } //-New
+        } //-_STATUS
         private void INITALIZE()
         {
             DMXreadMODE = false;

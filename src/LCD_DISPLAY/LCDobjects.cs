@@ -233,7 +233,7 @@ namespace LCD_DISPLAY {
           LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
           byte backNormal2 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
           if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
-            backNormal2 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
+            backNormal2 = LCDobjects.GETcolorBACK_HIGHLITE(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal2, LCD.LCDobject[IDX].COLOR_OFF, true);
           byte num3 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT);
           LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, num3, LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);

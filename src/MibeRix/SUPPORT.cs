@@ -66,14 +66,15 @@ namespace MibeRix
         {
             int n1;
 
-            // Two hex characters make one byte, and an odd last character is ignored.
-            n1 = sourceHEXstring.Length >> 1;
+            // Two hex characters make one byte, written from ARRAYposition on, and an odd last
+            // character is ignored.
+            n1 = (sourceHEXstring.Length >> 1) + ARRAYposition;
 
             if ((ARRAYminOUTlength > 0) && (ARRAYminOUTlength > n1)) n1 = ARRAYminOUTlength;
 
             Array.Resize(ref destARRAY, n1);
 
-            for (int n = 0; n < destARRAY.Length; n++)
+            for (int n = 0; n < (sourceHEXstring.Length >> 1); n++)
             {
                 destARRAY[n + ARRAYposition] = Convert.ToByte(sourceHEXstring.Substring(n * 2, 2), 16);
             }
@@ -94,9 +95,9 @@ namespace MibeRix
                 if ((INDATA[i] >= '0') && (INDATA[i] <= '9')) STR_CIN += INDATA[i].ToString();
                 if ((true == allowMINUS) && (INDATA[i] == '-') && (STR_CIN.Length == 0)) STR_CIN += INDATA[i].ToString();
             }
-            // Only the decimal digits are kept, but they are read as base 16, so "12" gives 18 and
-            // "x1y0" gives 16.
-            return Convert.ToInt32(STR_CIN, 16);
+            // Only the decimal digits, and a leading '-' where allowed, are kept and read as base
+            // 10, so "12" gives 12 and "x1y0" gives 10.
+            return Convert.ToInt32(STR_CIN, 10);
         }
 
 
@@ -116,9 +117,9 @@ namespace MibeRix
 
         public static string TRIM_SP(string INDATA)
         {
-            INDATA = INDATA.Trim();
-            // Trim runs before the NULs are removed, so spaces next to NULs remain.
-            return INDATA.Replace("\0", String.Empty);
+            // The NULs are removed before Trim, so spaces next to NULs go too.
+            INDATA = INDATA.Replace("\0", String.Empty);
+            return INDATA.Trim();
         }
 
 

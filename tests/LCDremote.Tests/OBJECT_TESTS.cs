@@ -43,6 +43,9 @@ namespace LCDremote.Tests
             Assert.True(P.WAIT(() => P.STANDIN.LAST_SCENE == 5));
             TOUCH(1);
             Assert.True(P.WAIT(() => P.STANDIN.LAST_SCENE == 225));
+            // reading a scene object calls the same scene as setting it
+            CUE.ADD_CUE_ELEMENT(_GET_SET.GET, 0x0004, new byte[0], 0, 0);
+            Assert.True(P.WAIT(() => P.STANDIN.LAST_SCENE == 5));
         }
 
         [Fact]

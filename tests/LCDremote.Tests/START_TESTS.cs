@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using COMMUNICATION;
+using CUE_SENDING;
 using DMXface_CONTROLLER;
 using LCD_DISPLAY;
 using LCDremote.Properties;
@@ -155,6 +156,12 @@ namespace LCDremote.Tests
                 SEND(0x01, 0x03, 0x00, 0xCC, 0x00, 0x00, 0x03);
                 Assert.Equal(2, FRAMES_SEEN);
                 Assert.Equal(new byte[] { 0xCC }, DATA);
+                // a truncated frame that nothing follows is dropped, so the next one is read
+                SEND(0x01, 0x04, 0x00, 0xAA);
+                Thread.Sleep(1000);
+                SEND(0x01, 0x03, 0x00, 0xDD, 0x00, 0x00, 0x03);
+                Assert.Equal(3, FRAMES_SEEN);
+                Assert.Equal(new byte[] { 0xDD }, DATA);
             }
             finally { COMM.EVENT_DATA_RECEIVED -= KEEP; }
         }
@@ -177,6 +184,52 @@ namespace LCDremote.Tests
                 Assert.Equal(1, SEEN[0x2000]);
             }
             finally { DMXface.EVENT_PORT_VALUE_RECEIVED -= KEEP; }
+        }
+
+        /// <summary>
+        /// Requests sent here straight, with the queue held so that nothing else goes out.
+        /// </summary>
+        void ALONE(Action REQUESTS)
+        {
+            CUE.CUE_BREAK_CYCLES = 1000000;
+            Thread.Sleep(50);
+            while (STREAM.DataAvailable) { STREAM.ReadByte(); }
+            STREAM.ReadTimeout = 5000;
+            try { REQUESTS(); }
+            finally
+            {
+                COMM.COMMchannels[0].DEVprotocol = _PROTOCOL.ECP_DEFAULT;
+                CUE.CUE_BREAK_CYCLES = 0;
+            }
+        }
+
+        [Fact]
+        public void A_BUS_ADDRESS_FRAME_COUNTS_BOTH_ADDRESSES_IN_ITS_LENGTH()
+        {
+            ALONE(() =>
+            {
+                COMM.COMMchannels[0].DEVprotocol = _PROTOCOL.ECP_BUSADDRESS;
+                byte[] RX = new byte[0];
+                Assert.Equal(COMM_ERRORS.OK, COMM.SEND(new byte[] { 0x43 }, ref RX, 0, 5));
+                byte[] FRAME = new byte[7];
+                for (int N = 0; N < FRAME.Length; ) { N += STREAM.Read(FRAME, N, FRAME.Length - N); }
+                Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 5, COMM.BUSADDR_THIS_APLICATION, 0x43, 0x03 }, FRAME);
+            });
+        }
+
+        [Fact]
+        public void A_FAILED_WAITING_REQUEST_IS_REPORTED_AND_LEAVES_THE_LINK_FREE()
+        {
+            ALONE(() =>
+            {
+                byte[] RX = new byte[0];
+                // an answer with a wrong ETX
+                new Thread(() => { Thread.Sleep(100); SEND(0x01, 0x01, 0x00, 0xAA, 0x04); }).Start();
+                Assert.Equal(COMM_ERRORS.INVALID_FRAME_ETX_CHARACTER, COMM.SEND(new byte[] { (byte)'C' }, ref RX, 1000));
+                Assert.Equal(COMM_ERRORS.OK, COMM.SEND(new byte[] { (byte)'C' }, ref RX, 0));
+                // a page save that gets no answer
+                Assert.Equal(COMM_ERRORS.RECEIVE_TIMOUT_FRAME_ERROR, DMXface.LCD_SAVE_DATA(0));
+            });
         }
 
         public void Dispose()
