@@ -4,12 +4,12 @@ using System.Text;
 
 namespace LCD_DISPLAY {
   internal static class LCDobjects {
-    private const byte COLOR_BY_DMX_BASE = (byte)1;
-    private const byte COLOR_BY_DMX_BACK_NORMAL = (byte)2;
-    private const byte COLOR_BY_DMX_BACK_HIGHLITE = (byte)4;
-    private const byte COLOR_BY_DMX_TEXT = (byte)8;
-    private const byte COLOR_BY_DMX_ON = (byte)16;
-    private const byte COLOR_BY_DMX_OFF = (byte)32;
+    private const byte COLOR_BY_DMX_BASE = 1;
+    private const byte COLOR_BY_DMX_BACK_NORMAL = 2;
+    private const byte COLOR_BY_DMX_BACK_HIGHLITE = 4;
+    private const byte COLOR_BY_DMX_TEXT = 8;
+    private const byte COLOR_BY_DMX_ON = 16;
+    private const byte COLOR_BY_DMX_OFF = 32;
     private static string[] Wochentage = new string[8] {
       "--",
       "Mo",
@@ -27,20 +27,20 @@ namespace LCD_DISPLAY {
     /// </summary>
     public static void LCDobject_INITIALIZE(int IDX) {
       LCD.LCDobject[IDX].OBJECT_TYPE = DMXface_CONTROLLER._LCD_OBJECTtypes.EMPTY;
-      LCD.LCDobject[IDX].SHOW_CHANNEL = (ushort) 65535;
-      LCD.LCDobject[IDX].CONTROL_CHANNEL = (ushort) 65535;
+      LCD.LCDobject[IDX].SHOW_CHANNEL = 65535;
+      LCD.LCDobject[IDX].CONTROL_CHANNEL = 65535;
       LCD.LCDobject[IDX].BASE_INITIALIZED = false;
-      LCD.LCDobject[IDX].OBJ_FLAGS = (byte) 0;
+      LCD.LCDobject[IDX].OBJ_FLAGS = 0;
       LCD.LCDobject[IDX].REDRAW = false;
       LCD.LCDobject[IDX].MASTER_ID = -1;
       LCD.LCDobject[IDX].HAS_SUBOBJECTS = false;
-      LCD.LCDobject[IDX].SHOW_VALUE = (byte) 0;
+      LCD.LCDobject[IDX].SHOW_VALUE = 0;
     }
 
     public static void LCDobject_TIMER_REQUEST(int IDX) {
       // 65535 is the "no channel" value set by LCDobject_INITIALIZE; such objects are never
       // polled.
-      if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.EMPTY || (int)LCD.LCDobject[IDX].SHOW_CHANNEL == (int)ushort.MaxValue)
+      if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.EMPTY || LCD.LCDobject[IDX].SHOW_CHANNEL == ushort.MaxValue)
         return;
       // OBJ_TIMER counts down by BASIC_TIMING on each call, and a request is queued once it
       // reaches 0 or less. Example: with a refresh time of 1000 and a basic timing of 100, a
@@ -51,17 +51,16 @@ namespace LCD_DISPLAY {
       LCD.LCDobject[IDX].OBJ_TIMER = LCD.OBJ_REFRESH_TIME;
       // The top 4 bits of a channel select its kind. Only kinds 0x7000, 0x8000, 0xA000 and 0x2000
       // are polled; all other kinds are never refreshed by the timer.
-      switch (LCD.LCDobject[IDX].SHOW_CHANNEL & (ushort) 61440) {
-        case 28672:
+      switch ((DMXface_CONTROLLER.ObjectNr) (LCD.LCDobject[IDX].SHOW_CHANNEL & 0xF000)) {
+        case DMXface_CONTROLLER.ObjectNr.OUTPORT:
           // For kind 0x7000 a fixed channel 0x7000 is requested, not the object's own
           // SHOW_CHANNEL.
-          ushort uwChannel1 = 28672;
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, uwChannel1, new byte[0], (byte) 0, (byte) 0);
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, (ushort) DMXface_CONTROLLER.ObjectNr.OUTPORT, new byte[0], 0, 0);
           break;
-        case 40960:
-        case 32768:
-        case 8192:
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].SHOW_CHANNEL, new byte[0], (byte) 0, (byte) 0);
+        case DMXface_CONTROLLER.ObjectNr.CHARBUFFER:
+        case DMXface_CONTROLLER.ObjectNr.INPORT:
+        case DMXface_CONTROLLER.ObjectNr.DMXOUT:
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].SHOW_CHANNEL, new byte[0], 0, 0);
           break;
       }
     }
@@ -82,25 +81,22 @@ namespace LCD_DISPLAY {
       // inner area.
       LCDobjects.LCDobject_SUBobjectSETUP(IDX);
       if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.COLOR_PAD) {
-        LCD.DRAW_TO.DrawImage((Image) LCD.bmpCOLORPAD, LCD.LCDobject[IDX].OBJ_START_X, LCD.LCDobject[IDX].OBJ_START_Y + LCD.COLORPAD_Ystart);
-        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
+        LCD.DRAW_TO.DrawImage(LCD.bmpCOLORPAD, LCD.LCDobject[IDX].OBJ_START_X, LCD.LCDobject[IDX].OBJ_START_Y + LCD.COLORPAD_Ystart);
+        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
       }
       if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SYSTEM_TIME_SET) {
-        // The clock editor always uses channel 44544 (0xAE00) for reading and writing, whatever
+        // The clock editor always uses channel 0xAE00 for reading and writing, whatever
         // SHOW_CHANNEL was configured.
-        LCD.LCDobject[IDX].SHOW_CHANNEL = (ushort) 44544;
-        LCD.DRAW_OBJECT_RECTANGLES(IDX, (byte) 0, byte.MaxValue, true);
-        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, (byte) 1, (byte) 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
-        LCD.DRAWtextTOobject(IDX, " Tag    Monat    Jahr    Std    Min      Wo-Tag", LCD.LCDobject[IDX].COLOR_TXT, (byte) 1, (byte) 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y + 60, false);
-        ushort uwChannel1 = 44544;
-        CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, uwChannel1, new byte[0], (byte) 0, (byte) 0);
+        LCD.LCDobject[IDX].SHOW_CHANNEL = (ushort) DMXface_CONTROLLER.ObjectNr.RTCTIME;
+        LCD.DRAW_OBJECT_RECTANGLES(IDX, 0, byte.MaxValue, true);
+        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, 1, 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
+        LCD.DRAWtextTOobject(IDX, " Tag    Monat    Jahr    Std    Min      Wo-Tag", LCD.LCDobject[IDX].COLOR_TXT, 1, 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y + 60, false);
+        CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, (ushort) DMXface_CONTROLLER.ObjectNr.RTCTIME, new byte[0], 0, 0);
       }
       if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.TIMER_ADJUST) {
-        LCD.DRAW_OBJECT_RECTANGLES(IDX, (byte) 0, byte.MaxValue, true);
-        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, (byte) 1, (byte) 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
-        // The last argument 48 also appears on the timer save in the touch handler; its meaning
-        // lies in ADD_CUE_ELEMENT.
-        CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], (byte) 0, (byte) 48);
+        LCD.DRAW_OBJECT_RECTANGLES(IDX, 0, byte.MaxValue, true);
+        LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, 1, 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
+        CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], 0, (byte) DMXface_CONTROLLER.Dtype._TRIG_TIME);
       }
       LCD.LCDobject[IDX].BASE_INITIALIZED = true;
     }
@@ -113,63 +109,63 @@ namespace LCD_DISPLAY {
       switch (LCD.LCDobject[IDX].OBJECT_TYPE) {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_FULL:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_FULL_TEXT:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal1 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
             backNormal1 = LCDobjects.GETcolorBACK_HIGHLITE(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
-          bool flag1 = false;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
-            flag1 = true;
+          bool isOn1 = false;
+          if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
+            isOn1 = true;
           if (LCD.LCDobject[IDX].INVERT_SHOWVALUE)
-            flag1 = !flag1;
+            isOn1 = !isOn1;
           // The ON colour is used only when the value is valid and the resulting state is true;
           // INVERT_SHOWVALUE swaps which values count as true.
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0 && flag1)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0 && isOn1)
             backNormal1 = LCDobjects.GETcolorON(IDX, LCD.LCDobject[IDX].COLOR_ON);
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal1, LCD.LCDobject[IDX].COLOR_OFF, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_STANDARD:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal6 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
           byte colorOff6 = LCDobjects.GETcolorOFF(IDX, LCD.LCDobject[IDX].COLOR_OFF);
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
             backNormal6 = LCDobjects.GETcolorBACK_HIGHLITE(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
-          bool flag3 = false;
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0) {
-            if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
-              flag3 = true;
+          bool isOn3 = false;
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0) {
+            if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
+              isOn3 = true;
             if (LCD.LCDobject[IDX].INVERT_SHOWVALUE)
-              flag3 = !flag3;
-            if (flag3)
+              isOn3 = !isOn3;
+            if (isOn3)
               colorOff6 = LCDobjects.GETcolorON(IDX, LCD.LCDobject[IDX].COLOR_ON);
           }
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal6, colorOff6, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_DOWN:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_UP:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal4 = LCD.LCDobject[IDX].COLOR_OFF;
           if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_DOWN) {
             // DOWN is lit for values from MAX/2 up to just below MAX, and UP only at MAX or above.
             // Example: with MAX_VALUE 200, 100..199 lights DOWN and 200 lights UP. The touch
             // handler sends exactly these values: MAX/2 for down and MAX for up.
-            if ((int) LCD.LCDobject[IDX].SHOW_VALUE >= (int) LCD.LCDobject[IDX].MAX_VALUE / 2 && (int) LCD.LCDobject[IDX].SHOW_VALUE < (int) LCD.LCDobject[IDX].MAX_VALUE)
+            if (LCD.LCDobject[IDX].SHOW_VALUE >= LCD.LCDobject[IDX].MAX_VALUE / 2 && LCD.LCDobject[IDX].SHOW_VALUE < LCD.LCDobject[IDX].MAX_VALUE)
               backNormal4 = LCD.LCDobject[IDX].COLOR_ON;
-          } else if ((int) LCD.LCDobject[IDX].SHOW_VALUE >= (int) LCD.LCDobject[IDX].MAX_VALUE)
+          } else if (LCD.LCDobject[IDX].SHOW_VALUE >= LCD.LCDobject[IDX].MAX_VALUE)
             backNormal4 = LCD.LCDobject[IDX].COLOR_ON;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal4, byte.MaxValue, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_STOP:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal5 = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
           // STOP is highlighted below MAX/2, which covers the 0 that is sent when STOP is touched.
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE < (int) LCD.LCDobject[IDX].MAX_VALUE / 2)
+          if (LCD.LCDobject[IDX].SHOW_VALUE < LCD.LCDobject[IDX].MAX_VALUE / 2)
             backNormal5 = LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal5, byte.MaxValue, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT), LCD.LCDobject[IDX].MIN_VALUE, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_TAG:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_MONAT:
@@ -179,38 +175,38 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_WOCHENTAG:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_STUNDE:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUTE:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 18;
+          LCD.LCDobject[IDX].fntDEFAULT = 18;
           byte backNormal10 = 0;
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
             backNormal10 = LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE;
           LCD.FILL_OBJECT_RECTANGLE(IDX, backNormal10, false, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 1, (byte) 0, (byte) 0, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 1, 0, 0, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SAVE:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SAVE:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
-          byte num2 = LCD.LCDobject[IDX].COLOR_OFF;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
-            num2 = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
-          LCD.DRAW_OBJECT_RECTANGLES(IDX, num2, byte.MaxValue, false);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
+          byte backSave = LCD.LCDobject[IDX].COLOR_OFF;
+          if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
+            backSave = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
+          LCD.DRAW_OBJECT_RECTANGLES(IDX, backSave, byte.MaxValue, false);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SOMMERZEIT:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal11 = 0;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
             backNormal11 = LCD.LCDobject[IDX].COLOR_ON;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal11, byte.MaxValue, false);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_PLUS:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_MINUS:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_PLUS:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUS:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal12 = LCD.LCDobject[IDX].COLOR_OFF;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal12, byte.MaxValue, false);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_AKTIV:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MO:
@@ -220,78 +216,78 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_FR:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SA:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SO:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal13 = LCD.LCDobject[IDX].COLOR_OFF;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
             backNormal13 = LCD.LCDobject[IDX].COLOR_ON;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal13, byte.MaxValue, false);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 1, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 1, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_LED_LEFT:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_1x2_LED:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_2x1_LED:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal2 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
             backNormal2 = LCDobjects.GETcolorBACK_HIGHLITE(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
           LCD.DRAW_OBJECT_RECTANGLES(IDX, backNormal2, LCD.LCDobject[IDX].COLOR_OFF, true);
-          byte num3 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, num3, LCD.LCDobject[IDX].MIN_VALUE, (byte) 1, (byte) 10, (byte) 10, true);
-          bool flag2 = false;
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0) {
-            if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
-              flag2 = true;
+          byte colorText2 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, colorText2, LCD.LCDobject[IDX].MIN_VALUE, 1, 10, 10, true);
+          bool isOn2 = false;
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0) {
+            if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
+              isOn2 = true;
             if (LCD.LCDobject[IDX].INVERT_SHOWVALUE)
-              flag2 = !flag2;
-            if (flag2)
+              isOn2 = !isOn2;
+            if (isOn2)
               LCD.FILL_CIRCLE(IDX, LCDobjects.GETcolorON(IDX, LCD.LCDobject[IDX].COLOR_ON), LCD.LED_INDENT, LCD.LED_INDENT, LCD.LED_DIAMETER);
             break;
           }
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.FADER:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           byte backNormal3 = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
             backNormal3 = LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, LCD.LCDobject[IDX].COLOR_BASE, backNormal3, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, (byte) 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].fntDEFAULT, 0, LCD.FADER_TXT_OFFSET_X, LCD.FADER_TXT_OFFSET_Y, false);
           LCD.DRAW_FADER_BALKEN(IDX);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.COLOR_PAD:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
-          byte color1 = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
-            color1 = LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE;
-          LCD.DRAW_OBJECT_FRAME(IDX, color1, true);
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
+          byte colorFrame = LCD.LCDobject[IDX].COLOR_BACK_NORMAL;
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
+            colorFrame = LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE;
+          LCD.DRAW_OBJECT_FRAME(IDX, colorFrame, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BIG_LABEL:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.MEDIUM_LABEL:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SMALL_LABEL:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUPERBIG_LABEL:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 17;
+          LCD.LCDobject[IDX].fntDEFAULT = 17;
           if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.BIG_LABEL)
-            LCD.LCDobject[IDX].fntDEFAULT = (byte) 18;
+            LCD.LCDobject[IDX].fntDEFAULT = 18;
           if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.MEDIUM_LABEL)
-            LCD.LCDobject[IDX].fntDEFAULT = (byte) 2;
+            LCD.LCDobject[IDX].fntDEFAULT = 2;
           if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUPERBIG_LABEL)
-            LCD.LCDobject[IDX].fntDEFAULT = (byte) 19;
-          byte color2 = LCDobjects.GETcolorOFF(IDX, LCD.LCDobject[IDX].COLOR_OFF);
-          byte num4 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
-          LCD.DRAW_OBJECT_RECTANGLES(IDX, color2, num4, true);
-          byte num5 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT);
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0)
-            num5 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
+            LCD.LCDobject[IDX].fntDEFAULT = 19;
+          byte colorOff7 = LCDobjects.GETcolorOFF(IDX, LCD.LCDobject[IDX].COLOR_OFF);
+          byte backNormal7 = LCDobjects.GETcolorBACK_NORMAL(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL);
+          LCD.DRAW_OBJECT_RECTANGLES(IDX, colorOff7, backNormal7, true);
+          byte colorText7 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_TXT);
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0)
+            colorText7 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE);
           // Any nonzero valid value switches the label text to the ON colour. INVERT_SHOWVALUE is
           // not applied to labels.
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0 && (int) LCD.LCDobject[IDX].SHOW_VALUE != 0)
-            num5 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_ON);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, num5, LCD.LCDobject[IDX].MIN_VALUE, (byte) 0, (byte) 10, (byte) 10, true);
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0 && LCD.LCDobject[IDX].SHOW_VALUE != 0)
+            colorText7 = LCDobjects.GETcolorTEXT(IDX, LCD.LCDobject[IDX].COLOR_ON);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, colorText7, LCD.LCDobject[IDX].MIN_VALUE, 0, 10, 10, true);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.LCD_PAGESELECT:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.LCD_PAGESELECTx2:
-          LCD.LCDobject[IDX].fntDEFAULT = (byte) 1;
+          LCD.LCDobject[IDX].fntDEFAULT = 1;
           LCD.DRAW_OBJECT_RECTANGLES(IDX, LCD.LCDobject[IDX].COLOR_BACK_NORMAL, LCD.LCDobject[IDX].COLOR_BACK_HIGHLITE, true);
-          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].MIN_VALUE, (byte) 0, (byte) 10, (byte) 10, true);
+          LCD.DRAWtextTOobject(IDX, LCD.LCDobject[IDX].OBJ_TEXT, LCD.LCDobject[IDX].COLOR_TXT, LCD.LCDobject[IDX].MIN_VALUE, 0, 10, 10, true);
           break;
       }
       LCD.LCDobject[IDX].REDRAW = false;
@@ -327,15 +323,13 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SAVE:
           // Save sends only after something has been edited; SYSTEM_TIME_SAVE_BUTTON sets
           // SHOW_VALUE to 1. Sending clears it again.
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE <= 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE <= 0)
             break;
           byte[] RTCdata = new byte[0];
           LCDobjects.TRANSFER_SUBS_TO_RTC(LCD.LCDobject[IDX].MASTER_ID, ref RTCdata);
-          ushort uwChannel1 = 44544;
-          byte[] uabDATA = RTCdata;
           // The clock data is sent as 9 bytes to the fixed clock channel.
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, uwChannel1, uabDATA, (byte) 9, (byte) 0);
-          LCD.LCDobject[IDX].SHOW_VALUE = (byte) 0;
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, (ushort) DMXface_CONTROLLER.ObjectNr.RTCTIME, RTCdata, 9, 0);
+          LCD.LCDobject[IDX].SHOW_VALUE = 0;
           LCD.LCDobject[IDX].REDRAW = true;
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SOMMERZEIT:
@@ -347,114 +341,97 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_FR:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SA:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SO:
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE > 0)
-            LCD.LCDobject[IDX].SHOW_VALUE = (byte) 0;
+          if (LCD.LCDobject[IDX].SHOW_VALUE > 0)
+            LCD.LCDobject[IDX].SHOW_VALUE = 0;
           else
-            LCD.LCDobject[IDX].SHOW_VALUE = (byte) 1;
+            LCD.LCDobject[IDX].SHOW_VALUE = 1;
           LCD.LCDobject[IDX].REDRAW = true;
           // Toggling any option marks the master's save button as pending.
           LCDobjects.SYSTEM_TIME_SAVE_BUTTON(LCD.LCDobject[IDX].MASTER_ID);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SAVE:
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE <= 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE <= 0)
             break;
           byte[] TRIGGER_DATA = new byte[10];
           LCDobjects.TRANSFER_SUBS_TO_TRIGGERTIME(LCD.LCDobject[IDX].MASTER_ID, ref TRIGGER_DATA);
-          ushort uwChannel2 = LCD.LCDobject[IDX].CONTROL_CHANNEL;
-          byte[] uabDATA1 = TRIGGER_DATA;
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, uwChannel2, uabDATA1, (byte) 8, (byte) 48);
-          LCD.LCDobject[IDX].SHOW_VALUE = (byte) 0;
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, TRIGGER_DATA, 8, (byte) DMXface_CONTROLLER.Dtype._TRIG_TIME);
+          LCD.LCDobject[IDX].SHOW_VALUE = 0;
           LCD.LCDobject[IDX].REDRAW = true;
           break;
         default:
           // The touch action depends on the channel kind in the top 4 bits. A kind not listed here
           // is ignored.
-          switch ((uint) (LCD.LCDobject[IDX].CONTROL_CHANNEL & (ushort) 61440)) {
-            case 0:
+          switch ((DMXface_CONTROLLER.ObjectNr) (LCD.LCDobject[IDX].CONTROL_CHANNEL & 0xF000)) {
+            case DMXface_CONTROLLER.ObjectNr.SCENE:
               if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.FADER) {
                 LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
                 LCD.LCDobject[IDX].SHOW_VALUE = LCD.FADER_POStoVALUE(IDX);
-                byte[] numArray = new byte[1];
-                numArray[0] = LCD.LCDobject[IDX].SHOW_VALUE;
-                byte[] uabDATA2 = numArray;
-                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA2, (byte) 1, (byte) 0);
+                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { LCD.LCDobject[IDX].SHOW_VALUE }, 1, 0);
                 LCD.LCDobject[IDX].REDRAW = true;
                 break;
               }
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], (byte) 0, (byte) 0);
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], 0, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 4096:
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], (byte) 0, (byte) 0);
+            case DMXface_CONTROLLER.ObjectNr.PROGRAM:
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], 0, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 8192:
+            case DMXface_CONTROLLER.ObjectNr.DMXOUT:
               if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.FADER) {
                 LCD.LCDobject[IDX].SHOW_VALUE = LCD.FADER_POStoVALUE(IDX);
-                byte[] numArray = new byte[1];
-                byte uChannelData = LCD.LCDobject[IDX].SHOW_VALUE;
-                numArray[0] = uChannelData;
-                byte[] uabDATA2 = numArray;
-                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA2, (byte) 1, (byte) 0);
+                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { LCD.LCDobject[IDX].SHOW_VALUE }, 1, 0);
                 LCD.DRAW_FADER_BALKEN(IDX);
                 break;
               }
               if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.COLOR_PAD) {
-                byte[] numArray = new byte[3];
-                LCD.COLORPADtoVALUE(IDX, ref numArray);
-                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, numArray, (byte) 3, (byte) 0);
+                byte[] RGB = new byte[3];
+                LCD.COLORPADtoVALUE(IDX, ref RGB);
+                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, RGB, 3, 0);
                 LCD.LCDobject[IDX].REDRAW = true;
                 break;
               }
               if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_DOWN || LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_UP || LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_STOP) {
-                byte[] numArray1 = new byte[1];
-                numArray1[0] = (byte) 0;
+                byte[] DMX_VALUE = new byte[1];
                 if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_DOWN)
-                  numArray1[0] = (byte) ((int) LCD.LCDobject[IDX].MAX_VALUE / 2);
+                  DMX_VALUE[0] = (byte) (LCD.LCDobject[IDX].MAX_VALUE / 2);
                 if (LCD.LCDobject[IDX].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_UP)
-                  numArray1[0] = LCD.LCDobject[IDX].MAX_VALUE;
-                LCD.LCDobject[IDX].SHOW_VALUE = numArray1[0];
+                  DMX_VALUE[0] = LCD.LCDobject[IDX].MAX_VALUE;
+                LCD.LCDobject[IDX].SHOW_VALUE = DMX_VALUE[0];
                 // The master and all sibling buttons get the new value, so the up, stop and down
                 // buttons redraw together.
                 LCDobjects.TRANSFER_SHOWVALUE_TO_ALL_SUBS(IDX);
                 LCD.LCDobject[IDX].REDRAW = true;
-                byte[] uabDATA3 = numArray1;
-                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA3, (byte) 1, (byte) 0);
+                CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, DMX_VALUE, 1, 0);
                 break;
               }
               // A plain on/off channel: if it is 0, MAX_VALUE is sent; otherwise 0 is sent.
               // SHOW_VALUE is updated at once and does not wait for the controller's reply.
-              byte[] numArray4 = new byte[1];
-              if ((int) LCD.LCDobject[IDX].SHOW_VALUE <= 0)
-                numArray4[0] = LCD.LCDobject[IDX].MAX_VALUE;
+              byte[] ONOFF_VALUE = new byte[1];
+              if (LCD.LCDobject[IDX].SHOW_VALUE <= 0)
+                ONOFF_VALUE[0] = LCD.LCDobject[IDX].MAX_VALUE;
               else
-                numArray4[0] = (byte) 0;
-              LCD.LCDobject[IDX].SHOW_VALUE = numArray4[0];
+                ONOFF_VALUE[0] = 0;
+              LCD.LCDobject[IDX].SHOW_VALUE = ONOFF_VALUE[0];
               LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
-              byte[] uabDATA5 = numArray4;
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA5, (byte) 1, (byte) 0);
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, ONOFF_VALUE, 1, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 28672:
+            case DMXface_CONTROLLER.ObjectNr.OUTPORT:
               // Flips only bit 0, so an odd value becomes even, and the other bits are kept.
-              LCD.LCDobject[IDX].SHOW_VALUE ^= (byte) 1;
+              LCD.LCDobject[IDX].SHOW_VALUE ^= 1;
               LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
-              byte[] numArray2 = new byte[1];
-              byte uChannelData1 = LCD.LCDobject[IDX].SHOW_VALUE;
-              numArray2[0] = uChannelData1;
-              byte[] uabDATA4 = numArray2;
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA4, (byte) 1, (byte) 0);
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { LCD.LCDobject[IDX].SHOW_VALUE }, 1, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 32768:
+            case DMXface_CONTROLLER.ObjectNr.INPORT:
               // Kind 0x8000 sends 1 on press; the untouch handler sends 0, making it a momentary
               // contact.
-              byte[] numArray3 = new byte[1]{ (byte) 1 };
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, numArray3, (byte) 1, (byte) 0);
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { 1 }, 1, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 45056:
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], (byte) 0, (byte) 0);
+            case DMXface_CONTROLLER.ObjectNr.LCDPAGE:
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.GET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[0], 0, 0);
               break;
           }
           break;
@@ -466,23 +443,19 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.FADER:
           // Moves are ignored unless the object is marked as touched. This flag is set outside
           // this class.
-          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_TOUCHED) == (byte) 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_TOUCHED) == 0)
             break;
           LCD.LCDobject[IDX].SHOW_VALUE = LCD.FADER_POStoVALUE(IDX);
-          byte[] numArray1 = new byte[1];
-          byte uChannelData1 = LCD.LCDobject[IDX].SHOW_VALUE;
-          numArray1[0] = uChannelData1;
-          byte[] uabDATA1 = numArray1;
-          // Fader drags pass 64 as the last argument, unlike the single touch, which passes 0.
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA1, (byte) 1, (byte) 64);
+          // Fader drags ask for the channel's text in return, unlike the single touch.
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { LCD.LCDobject[IDX].SHOW_VALUE }, 1, (byte) DMXface_CONTROLLER.Dtype._DATA_TEXTRETURN);
           LCD.DRAW_FADER_BALKEN(IDX);
           break;
         case DMXface_CONTROLLER._LCD_OBJECTtypes.COLOR_PAD:
-          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_TOUCHED) == (byte) 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_TOUCHED) == 0)
             break;
-          byte[] uabDATA2 = new byte[3];
-          LCD.COLORPADtoVALUE(IDX, ref uabDATA2);
-          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, uabDATA2, (byte) 3, (byte) 0);
+          byte[] RGB = new byte[3];
+          LCD.COLORPADtoVALUE(IDX, ref RGB);
+          CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, RGB, 3, 0);
           break;
       }
     }
@@ -499,20 +472,19 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUTE:
           break;
         default:
-          if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_TOUCHED) <= 0)
+          if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_TOUCHED) <= 0)
             break;
           // Touched and highlight are cleared together. The clock and timer fields are skipped
           // above so that their highlight stays on, letting the +/- buttons find the selected
           // field.
           LCD.LCDobject[IDX].OBJ_FLAGS &= (byte) ~(LCD.FLAG_TOUCHED + LCD.FLAG_HIGHLITE);
-          switch (LCD.LCDobject[IDX].CONTROL_CHANNEL & (ushort) 61440) {
-            // Releases the momentary 0x8000 contact by sending 0; the new byte[1] is all zeros.
-            case 32768:
-              byte[] numArray = new byte[1];
-              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, numArray, (byte) 1, (byte) 0);
+          switch ((DMXface_CONTROLLER.ObjectNr) (LCD.LCDobject[IDX].CONTROL_CHANNEL & 0xF000)) {
+            // Releases the momentary 0x8000 contact by sending 0.
+            case DMXface_CONTROLLER.ObjectNr.INPORT:
+              CUE_SENDING.CUE.ADD_CUE_ELEMENT(CUE_SENDING._GET_SET.SET, LCD.LCDobject[IDX].CONTROL_CHANNEL, new byte[] { 0 }, 1, 0);
               LCD.LCDobject[IDX].REDRAW = true;
               break;
-            case 45056:
+            case DMXface_CONTROLLER.ObjectNr.LCDPAGE:
               break;
             default:
               LCD.LCDobject[IDX].REDRAW = true;
@@ -539,12 +511,12 @@ namespace LCD_DISPLAY {
           // The text keeps its first OBJ_TEXT_LEN characters as a fixed prefix, and the received
           // bytes, decoded in the system's default ANSI code page, replace the rest. OBJ_TEXT must
           // be at least OBJ_TEXT_LEN long or Substring throws.
-          string str = LCD.LCDobject[IDX].OBJ_TEXT.Substring(0, LCD.LCDobject[IDX].OBJ_TEXT_LEN) + Encoding.Default.GetString(DATA);
+          string newText = LCD.LCDobject[IDX].OBJ_TEXT.Substring(0, LCD.LCDobject[IDX].OBJ_TEXT_LEN) + Encoding.Default.GetString(DATA);
           // The object redraws when the text has changed, or on the first data while the value is
           // still invalid. The non-short-circuit '|' evaluates both sides.
-          if (!(str != LCD.LCDobject[IDX].OBJ_TEXT | ((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0))
+          if (!(newText != LCD.LCDobject[IDX].OBJ_TEXT | (LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0))
             break;
-          LCD.LCDobject[IDX].OBJ_TEXT = str;
+          LCD.LCDobject[IDX].OBJ_TEXT = newText;
           LCD.LCDobject[IDX].SHOW_VALUE = VALUE;
           LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
           LCD.LCDobject[IDX].REDRAW = true;
@@ -555,7 +527,7 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_1x2_LED:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.BUTTON_2x1_LED:
           LCD.LCDobject[IDX].OBJ_TIMER = LCD.OBJ_REFRESH_TIME;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE == (int) VALUE01 & ((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE == VALUE01 & (LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0)
             break;
           LCD.LCDobject[IDX].SHOW_VALUE = VALUE01;
           LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
@@ -565,10 +537,10 @@ namespace LCD_DISPLAY {
           LCD.LCDobject[IDX].OBJ_TIMER = LCD.OBJ_REFRESH_TIME;
           // Unlike the labels, the fader has no empty-data check; empty DATA just leaves the
           // prefix.
-          string str1 = LCD.LCDobject[IDX].OBJ_TEXT.Substring(0, LCD.LCDobject[IDX].OBJ_TEXT_LEN) + Encoding.Default.GetString(DATA);
-          if (!(str1 != LCD.LCDobject[IDX].OBJ_TEXT | ((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0))
+          string newText1 = LCD.LCDobject[IDX].OBJ_TEXT.Substring(0, LCD.LCDobject[IDX].OBJ_TEXT_LEN) + Encoding.Default.GetString(DATA);
+          if (!(newText1 != LCD.LCDobject[IDX].OBJ_TEXT | (LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0))
             break;
-          LCD.LCDobject[IDX].OBJ_TEXT = str1;
+          LCD.LCDobject[IDX].OBJ_TEXT = newText1;
           LCD.LCDobject[IDX].SHOW_VALUE = VALUE;
           LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
           LCD.LCDobject[IDX].REDRAW = true;
@@ -577,7 +549,7 @@ namespace LCD_DISPLAY {
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_DOWN:
         case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_DMX_STOP:
           LCD.LCDobject[IDX].OBJ_TIMER = LCD.OBJ_REFRESH_TIME;
-          if ((int) LCD.LCDobject[IDX].SHOW_VALUE == (int) VALUE && ((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) != 0)
+          if (LCD.LCDobject[IDX].SHOW_VALUE == VALUE && (LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) != 0)
             break;
           LCD.LCDobject[IDX].SHOW_VALUE = VALUE;
           LCD.LCDobject[IDX].OBJ_FLAGS |= LCD.FLAG_SHOW_VALID;
@@ -818,12 +790,12 @@ namespace LCD_DISPLAY {
       int POS_Y,
       int SIZE_X,
       int SIZE_Y) {
-      int num1 = LCD.LCDobject[IDX].OBJ_END_X - LCD.LCDobject[IDX].OBJ_START_X;
-      int num2 = LCD.LCDobject[IDX].OBJ_END_Y - LCD.LCDobject[IDX].OBJ_START_Y;
-      LCD.LCDobject[IDX].OBJ_START_X += num1 * POS_X / 100;
-      LCD.LCDobject[IDX].OBJ_END_X = LCD.LCDobject[IDX].OBJ_START_X + num1 * SIZE_X / 100;
-      LCD.LCDobject[IDX].OBJ_START_Y += num2 * POS_Y / 100;
-      LCD.LCDobject[IDX].OBJ_END_Y = LCD.LCDobject[IDX].OBJ_START_Y + num2 * SIZE_Y / 100;
+      int WIDTH = LCD.LCDobject[IDX].OBJ_END_X - LCD.LCDobject[IDX].OBJ_START_X;
+      int HEIGHT = LCD.LCDobject[IDX].OBJ_END_Y - LCD.LCDobject[IDX].OBJ_START_Y;
+      LCD.LCDobject[IDX].OBJ_START_X += WIDTH * POS_X / 100;
+      LCD.LCDobject[IDX].OBJ_END_X = LCD.LCDobject[IDX].OBJ_START_X + WIDTH * SIZE_X / 100;
+      LCD.LCDobject[IDX].OBJ_START_Y += HEIGHT * POS_Y / 100;
+      LCD.LCDobject[IDX].OBJ_END_Y = LCD.LCDobject[IDX].OBJ_START_Y + HEIGHT * SIZE_Y / 100;
     }
 
     /// <summary>
@@ -841,17 +813,17 @@ namespace LCD_DISPLAY {
 
     private static void SYSTEM_TIME_ADD_SUB(int MASTER_IDX, bool ADD) {
       for (int index = 0; index < LCD.LCDobject.Length; ++index) {
-        if (LCD.LCDobject[index].MASTER_ID == MASTER_IDX && ((int) LCD.LCDobject[index].OBJ_FLAGS & (int) LCD.FLAG_HIGHLITE) > 0) {
+        if (LCD.LCDobject[index].MASTER_ID == MASTER_IDX && (LCD.LCDobject[index].OBJ_FLAGS & LCD.FLAG_HIGHLITE) > 0) {
           switch (LCD.LCDobject[index].OBJECT_TYPE) {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_MONAT:
               if (ADD) {
                 ++LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 12)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+                if (LCD.LCDobject[index].SHOW_VALUE > 12)
+                  LCD.LCDobject[index].SHOW_VALUE = 1;
               } else {
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 1 || (int) LCD.LCDobject[index].SHOW_VALUE > 12)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 12;
+                if (LCD.LCDobject[index].SHOW_VALUE < 1 || LCD.LCDobject[index].SHOW_VALUE > 12)
+                  LCD.LCDobject[index].SHOW_VALUE = 12;
               }
               LCDobjects.TEXT_PADDED(index);
               LCD.LCDobject[index].REDRAW = true;
@@ -865,13 +837,13 @@ namespace LCD_DISPLAY {
                 // Plus adds 5 and wraps to 1 once past 31, so the wrap lands on 1 rather than
                 // continuing the step. Example: 30 becomes 35 and then 1. Minus steps by 1 and
                 // wraps to 31.
-                LCD.LCDobject[index].SHOW_VALUE += (byte) 5;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 31)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+                LCD.LCDobject[index].SHOW_VALUE += 5;
+                if (LCD.LCDobject[index].SHOW_VALUE > 31)
+                  LCD.LCDobject[index].SHOW_VALUE = 1;
               } else {
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 1 || (int) LCD.LCDobject[index].SHOW_VALUE > 31)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 31;
+                if (LCD.LCDobject[index].SHOW_VALUE < 1 || LCD.LCDobject[index].SHOW_VALUE > 31)
+                  LCD.LCDobject[index].SHOW_VALUE = 31;
               }
               LCDobjects.TEXT_PADDED(index);
               LCD.LCDobject[index].REDRAW = true;
@@ -879,16 +851,16 @@ namespace LCD_DISPLAY {
               return;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_JAHR:
               if (ADD) {
-                LCD.LCDobject[index].SHOW_VALUE += (byte) 5;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 99)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE += 5;
+                if (LCD.LCDobject[index].SHOW_VALUE > 99)
+                  LCD.LCDobject[index].SHOW_VALUE = 0;
               } else {
                 // SHOW_VALUE is a byte, so decrementing 0 gives 255. The "> 99" check catches that
                 // and wraps to 99; the "< 0" part can never be true. The minute and hour cases
                 // below work the same way with 59 and 23.
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 0 || (int) LCD.LCDobject[index].SHOW_VALUE > 99)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 99;
+                if (LCD.LCDobject[index].SHOW_VALUE < 0 || LCD.LCDobject[index].SHOW_VALUE > 99)
+                  LCD.LCDobject[index].SHOW_VALUE = 99;
               }
               LCDobjects.TEXT_PADDED(index);
               LCD.LCDobject[index].REDRAW = true;
@@ -897,13 +869,13 @@ namespace LCD_DISPLAY {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_MINUTE:
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUTE:
               if (ADD) {
-                LCD.LCDobject[index].SHOW_VALUE += (byte) 5;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 59)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE += 5;
+                if (LCD.LCDobject[index].SHOW_VALUE > 59)
+                  LCD.LCDobject[index].SHOW_VALUE = 0;
               } else {
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 0 || (int) LCD.LCDobject[index].SHOW_VALUE > 59)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 59;
+                if (LCD.LCDobject[index].SHOW_VALUE < 0 || LCD.LCDobject[index].SHOW_VALUE > 59)
+                  LCD.LCDobject[index].SHOW_VALUE = 59;
               }
               LCDobjects.TEXT_PADDED(index);
               // TEXT_PADDED overwrites OBJ_TEXT, so the unit suffix has to be appended after it on
@@ -916,13 +888,13 @@ namespace LCD_DISPLAY {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_STUNDE:
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_STUNDE:
               if (ADD) {
-                LCD.LCDobject[index].SHOW_VALUE += (byte) 5;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 23)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE += 5;
+                if (LCD.LCDobject[index].SHOW_VALUE > 23)
+                  LCD.LCDobject[index].SHOW_VALUE = 0;
               } else {
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 0 || (int) LCD.LCDobject[index].SHOW_VALUE > 23)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 23;
+                if (LCD.LCDobject[index].SHOW_VALUE < 0 || LCD.LCDobject[index].SHOW_VALUE > 23)
+                  LCD.LCDobject[index].SHOW_VALUE = 23;
               }
               LCDobjects.TEXT_PADDED(index);
               if (LCD.LCDobject[index].OBJECT_TYPE == DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_STUNDE)
@@ -933,16 +905,16 @@ namespace LCD_DISPLAY {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_WOCHENTAG:
               if (ADD) {
                 ++LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE > 7)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+                if (LCD.LCDobject[index].SHOW_VALUE > 7)
+                  LCD.LCDobject[index].SHOW_VALUE = 1;
               } else {
                 --LCD.LCDobject[index].SHOW_VALUE;
-                if ((int) LCD.LCDobject[index].SHOW_VALUE < 1 || (int) LCD.LCDobject[index].SHOW_VALUE > 7)
-                  LCD.LCDobject[index].SHOW_VALUE = (byte) 7;
+                if (LCD.LCDobject[index].SHOW_VALUE < 1 || LCD.LCDobject[index].SHOW_VALUE > 7)
+                  LCD.LCDobject[index].SHOW_VALUE = 7;
               }
               // Wochentage has 8 entries, and the wrap keeps SHOW_VALUE in 1..7, so this index
               // stays in range here.
-              LCD.LCDobject[index].OBJ_TEXT = LCDobjects.Wochentage[(int) LCD.LCDobject[index].SHOW_VALUE];
+              LCD.LCDobject[index].OBJ_TEXT = LCDobjects.Wochentage[LCD.LCDobject[index].SHOW_VALUE];
               LCD.LCDobject[index].REDRAW = true;
               LCDobjects.SYSTEM_TIME_SAVE_BUTTON(LCD.LCDobject[index].MASTER_ID);
               return;
@@ -960,7 +932,7 @@ namespace LCD_DISPLAY {
           switch (LCD.LCDobject[index].OBJECT_TYPE) {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SAVE:
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SAVE:
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 1;
               LCD.LCDobject[index].REDRAW = true;
               return;
             default:
@@ -978,7 +950,7 @@ namespace LCD_DISPLAY {
     private static void LCDobject_COPY(int SOURCE_IDX, int DEST_IDX) {
       LCD.LCDobject[DEST_IDX].MASTER_ID = SOURCE_IDX;
       LCD.LCDobject[SOURCE_IDX].HAS_SUBOBJECTS = true;
-      LCD.LCDobject[DEST_IDX].OBJ_FLAGS = (byte) 0;
+      LCD.LCDobject[DEST_IDX].OBJ_FLAGS = 0;
       LCD.LCDobject[DEST_IDX].OBJ_TIMER = LCD.OBJ_REFRESH_TIME;
       LCD.LCDobject[DEST_IDX].OBJECT_TYPE = LCD.LCDobject[SOURCE_IDX].OBJECT_TYPE;
       LCD.LCDobject[DEST_IDX].CONTROL_CHANNEL = LCD.LCDobject[SOURCE_IDX].CONTROL_CHANNEL;
@@ -1059,13 +1031,13 @@ namespace LCD_DISPLAY {
               LCD.LCDobject[index].SHOW_VALUE = RTCdata[3];
               // SHOW_VALUE indexes Wochentage directly; a weekday byte above 7 from the controller
               // throws IndexOutOfRangeException. Index 0 shows "--".
-              LCD.LCDobject[index].OBJ_TEXT = LCDobjects.Wochentage[(int) LCD.LCDobject[index].SHOW_VALUE];
+              LCD.LCDobject[index].OBJ_TEXT = LCDobjects.Wochentage[LCD.LCDobject[index].SHOW_VALUE];
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_RTC_SOMMERZEIT:
               // Only bit 0 of byte 8 drives the toggle; TRANSFER_SUBS_TO_RTC writes SHOW_VALUE
               // back whole, so any other bits read here are not returned on save.
-              LCD.LCDobject[index].SHOW_VALUE = (byte) ((uint) RTCdata[8] & 1U);
+              LCD.LCDobject[index].SHOW_VALUE = (byte) (RTCdata[8] & 1);
               LCD.LCDobject[index].REDRAW = true;
               break;
           }
@@ -1077,9 +1049,9 @@ namespace LCD_DISPLAY {
       // Array.Resize grows the caller's array to 9 bytes and keeps any existing content. Bytes 0
       // and 7 are zeroed here; the other slots are filled only for sub-objects that exist, so a
       // field whose sub-object could not be allocated stays at its old value.
-      Array.Resize<byte>(ref RTCdata, 9);
-      RTCdata[0] = (byte) 0;
-      RTCdata[7] = (byte) 0;
+      Array.Resize(ref RTCdata, 9);
+      RTCdata[0] = 0;
+      RTCdata[7] = 0;
       for (int index = 0; index < LCD.LCDobject.Length; ++index) {
         if (LCD.LCDobject[index].MASTER_ID == MASTER_IDX) {
           switch (LCD.LCDobject[index].OBJECT_TYPE) {
@@ -1120,90 +1092,81 @@ namespace LCD_DISPLAY {
         if (LCD.LCDobject[index].CONTROL_CHANNEL == controlChannel) {
           switch (LCD.LCDobject[index].OBJECT_TYPE) {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_AKTIV:
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) TRIGGER_DATA[0] & 128) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[0] & 128) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUTE:
               // Bit 7 is masked off before conversion because the save path sets it on the minute
               // and hour bytes.
-              byte VALUE1 = (byte) ((uint) TRIGGER_DATA[2] & (uint) sbyte.MaxValue);
-              LCD.LCDobject[index].SHOW_VALUE = MibeRix.SUPPORT.RTC_HEX_TO_BYTE(VALUE1);
+              LCD.LCDobject[index].SHOW_VALUE = MibeRix.SUPPORT.RTC_HEX_TO_BYTE((byte) (TRIGGER_DATA[2] & 127));
               LCDobjects.TEXT_PADDED(index);
               LCD.LCDobject[index].OBJ_TEXT += "m";
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_STUNDE:
-              byte VALUE2 = (byte) ((uint) TRIGGER_DATA[3] & (uint) sbyte.MaxValue);
-              LCD.LCDobject[index].SHOW_VALUE = MibeRix.SUPPORT.RTC_HEX_TO_BYTE(VALUE2);
+              LCD.LCDobject[index].SHOW_VALUE = MibeRix.SUPPORT.RTC_HEX_TO_BYTE((byte) (TRIGGER_DATA[3] & 127));
               LCDobjects.TEXT_PADDED(index);
               LCD.LCDobject[index].OBJ_TEXT += "h";
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MO:
-              byte num1 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
               // When bit 7 of byte 4 is clear, every weekday shows as selected. Only when bit 7 is
               // set does the day's own bit decide. The same rule applies to all seven days below.
-              if (((int) num1 & 128) == 0 || ((int) num1 & 1) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 1) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_DI:
-              byte num2 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num2 & 128) == 0 || ((int) num2 & 2) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 2) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MI:
-              byte num3 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num3 & 128) == 0 || ((int) num3 & 4) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 4) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_DO:
-              byte num4 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num4 & 128) == 0 || ((int) num4 & 8) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 8) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_FR:
-              byte num5 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num5 & 128) == 0 || ((int) num5 & 16) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 16) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SA:
-              byte num6 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num6 & 128) == 0 || ((int) num6 & 32) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 32) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SO:
-              byte num7 = TRIGGER_DATA[4];
-              LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
-              if (((int) num7 & 128) == 0 || ((int) num7 & 64) > 0)
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 1;
+              LCD.LCDobject[index].SHOW_VALUE = 0;
+              if ((TRIGGER_DATA[4] & 128) == 0 || (TRIGGER_DATA[4] & 64) > 0)
+                LCD.LCDobject[index].SHOW_VALUE = 1;
               else
-                LCD.LCDobject[index].SHOW_VALUE = (byte) 0;
+                LCD.LCDobject[index].SHOW_VALUE = 0;
               LCD.LCDobject[index].REDRAW = true;
               break;
           }
@@ -1216,66 +1179,66 @@ namespace LCD_DISPLAY {
       // cases only OR bits into byte 4. Byte 0 is set only when the SUB_TMR_AKTIV sub-object
       // exists; otherwise it keeps the caller's value, which is 0 for the fresh array passed from
       // the touch handler.
-      DATA[1] = (byte) 128;
-      DATA[4] = (byte) 0;
-      DATA[5] = (byte) 0;
-      DATA[6] = (byte) 0;
-      DATA[7] = (byte) 0;
+      DATA[1] = 128;
+      DATA[4] = 0;
+      DATA[5] = 0;
+      DATA[6] = 0;
+      DATA[7] = 0;
       for (int index = 0; index < LCD.LCDobject.Length; ++index) {
         if (LCD.LCDobject[index].MASTER_ID == MASTER_IDX) {
           switch (LCD.LCDobject[index].OBJECT_TYPE) {
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_AKTIV:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE > 0) {
-                DATA[0] = (byte) 128;
+              if (LCD.LCDobject[index].SHOW_VALUE > 0) {
+                DATA[0] = 128;
                 break;
               }
-              DATA[0] = (byte) 0;
+              DATA[0] = 0;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MINUTE:
               // Bit 7 is set on top of the converted minute. TRANSFER_TRIGGERTIME_TO_SUBS masks it
               // off with 127 when reading, so the round trip keeps the value.
-              DATA[2] = (byte) (128 + (int) MibeRix.SUPPORT.RTC_BYTE_TO_HEX(LCD.LCDobject[index].SHOW_VALUE));
+              DATA[2] = (byte) (128 + MibeRix.SUPPORT.RTC_BYTE_TO_HEX(LCD.LCDobject[index].SHOW_VALUE));
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_STUNDE:
-              DATA[3] = (byte) (128 + (int) MibeRix.SUPPORT.RTC_BYTE_TO_HEX(LCD.LCDobject[index].SHOW_VALUE));
+              DATA[3] = (byte) (128 + MibeRix.SUPPORT.RTC_BYTE_TO_HEX(LCD.LCDobject[index].SHOW_VALUE));
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MO:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
               // Every weekday adds bit 7 plus its own bit (Mo 1, Di 2, Mi 4, Do 8, Fr 16, Sa 32,
               // So 64). Example: Mo and Mi selected gives 129 | 132 = 133. With no day selected,
               // byte 4 stays 0.
-              DATA[4] |= (byte) 129;
+              DATA[4] |= 129;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_DI:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 130;
+              DATA[4] |= 130;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_MI:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 132;
+              DATA[4] |= 132;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_DO:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 136;
+              DATA[4] |= 136;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_FR:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 144;
+              DATA[4] |= 144;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SA:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 160;
+              DATA[4] |= 160;
               break;
             case DMXface_CONTROLLER._LCD_OBJECTtypes.SUB_TMR_SO:
-              if ((int) LCD.LCDobject[index].SHOW_VALUE <= 0)
+              if (LCD.LCDobject[index].SHOW_VALUE <= 0)
                 break;
-              DATA[4] |= (byte) 192;
+              DATA[4] |= 192;
               break;
           }
         }
@@ -1294,39 +1257,39 @@ namespace LCD_DISPLAY {
     /// used as the colour index instead of DEFAULT.
     /// </summary>
     private static byte GETcolorBASE(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 1) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_BASE) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     private static byte GETcolorBACK_NORMAL(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 2) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_BACK_NORMAL) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     private static byte GETcolorBACK_HIGHLITE(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 4) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_BACK_HIGHLITE) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     private static byte GETcolorTEXT(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 8) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_TEXT) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     private static byte GETcolorON(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 16) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_ON) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     private static byte GETcolorOFF(int IDX, byte DEFAULT) {
-      if (((int) LCD.LCDobject[IDX].OBJ_FLAGS & (int) LCD.FLAG_SHOW_VALID) == 0)
+      if ((LCD.LCDobject[IDX].OBJ_FLAGS & LCD.FLAG_SHOW_VALID) == 0)
         return DEFAULT;
-      return ((int) LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & 32) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
+      return (LCD.LCDobject[IDX].OBJ_COLOR_BY_DMX & COLOR_BY_DMX_OFF) == 0 ? DEFAULT : LCD.LCDobject[IDX].SHOW_VALUE;
     }
 
     /// <summary>
