@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using static COMMUNICATION.COMM;
 
 namespace COMMUNICATION
 {
@@ -318,7 +317,7 @@ namespace COMMUNICATION
         [DllImport("FTD2XX.DLL", EntryPoint = "FT_Open")]
         public static extern uint FT_OpenByIndex(uint intDeviceNumber, ref uint lngHandle);
         [DllImport("FTD2XX.DLL", EntryPoint = "FT_OpenEx")]
-        public static extern uint FT_OpenBGETDEVICEySerialNumber(string SerialNumber, uint lngFlag, ref uint lngHandle);
+        public static extern uint FT_OpenBySerialNumber(string SerialNumber, uint lngFlag, ref uint lngHandle);
         [DllImport("FTD2XX.DLL", EntryPoint = "FT_Close")]
         public static extern uint FT_Close(uint lngHandle);
 
@@ -700,7 +699,7 @@ namespace COMMUNICATION
 
             // Each step must return 0, the D2XX success code, before the next runs. Any failure
             // ends in CLOSED_ERR with a 5000 ms retry, with the device closed again.
-            if (FT_OpenBGETDEVICEySerialNumber(COMMchannels[COMMindex].DEVserial, FT_OPEN_BY_SERIAL_NUMBER, ref USB_HANDLE) == 0)
+            if (FT_OpenBySerialNumber(COMMchannels[COMMindex].DEVserial, FT_OPEN_BY_SERIAL_NUMBER, ref USB_HANDLE) == 0)
             {
                 if (FT_ResetDevice(USB_HANDLE) == 0)
                 {
