@@ -254,9 +254,9 @@ namespace DMXface_CONTROLLER
                 case 0x6000:
                     UInt16 TRIGGERnr = (UInt16)(OBJNR - 0x6000);
                     com_status = COMM_ERRORS.INVALID_ARGS;
-                    // Only DATAtype 48 is handled for triggers. Any other type returns
+                    // Only DATAtype _TRIG_TIME is handled for triggers. Any other type returns
                     // INVALID_ARGS without sending anything.
-                    if (DATAtype == 48)
+                    if (DATAtype == (byte)Dtype._TRIG_TIME)
                     {
                         com_status = GET_TRIGGER_TIME(TRIGGERnr, ASYNC_RX);
                     }
@@ -314,10 +314,10 @@ namespace DMXface_CONTROLLER
                 case (0x2000):
                     CHANNELnr_unsigned = OBJNR - 0x2000;
                     CHANNELnr_unsigned++;
-                    // DATAtype 64 sets a single channel and asks for the echo with text. Any other
-                    // type writes DATAlength consecutive channels starting at this one, and no
-                    // reply is parsed.
-                    if (DATAtype == 64)
+                    // DATAtype _DATA_TEXTRETURN sets a single channel and asks for the echo with
+                    // text. Any other type writes DATAlength consecutive channels starting at this
+                    // one, and no reply is parsed.
+                    if (DATAtype == (byte)Dtype._DATA_TEXTRETURN)
                     {
                         com_status = SETdmxCHANNELwithTEXTreturn(CHANNELnr_unsigned, DATA[0], ASYNC_RX);
                     }
@@ -349,7 +349,7 @@ namespace DMXface_CONTROLLER
                 case 0x6000:
                     CHANNELnr_unsigned = OBJNR - 0x6000;
                     com_status = COMM_ERRORS.INVALID_ARGS;
-                    if (DATAtype == 48)
+                    if (DATAtype == (byte)Dtype._TRIG_TIME)
                     {
                         com_status = SET_TRIGGER_TIME(CHANNELnr_unsigned, ref DATA, true);
                     }

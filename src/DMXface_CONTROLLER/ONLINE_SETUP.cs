@@ -47,9 +47,9 @@ namespace DMXface_CONTROLLER
         public int DMX_MASTER { get; set; }
         public _STATUS()
         {
-            INITALIZE();
+            INITIALIZE();
         } //-_STATUS
-        private void INITALIZE()
+        private void INITIALIZE()
         {
             DMXreadMODE = false;
             TIMERblock = false;
@@ -62,7 +62,7 @@ namespace DMXface_CONTROLLER
             // DMX_MASTER starts at 0xFF, the top of the byte range, while all other counters start
             // at zero.
             DMX_MASTER = 0xFF;
-        } //-INITALIZE
+        } //-INITIALIZE
     } //-_STATUS
     // ==========================================================================
     public struct _PORT

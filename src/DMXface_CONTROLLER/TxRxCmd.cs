@@ -5,7 +5,7 @@ namespace DMXface_CONTROLLER
         /// <summary>
         /// Get and Set are adjacent codes, 0x28 and 0x29.
         /// </summary>
-        _Get=(byte)0x28,
-        _Set=(byte)0x29,
+        _Get=0x28,
+        _Set=0x29,
     }
 }
