@@ -22,7 +22,7 @@ namespace LCDremote.Tests
         public OBJECT_TESTS(PROGRAM FIXTURE) { P = FIXTURE; }
 
         [Fact]
-        public void J3_VALUES_CHANGED_AT_THE_CONTROLLER_SHOW_ON_THE_PAGE()
+        public void VALUES_CHANGED_AT_THE_CONTROLLER_SHOW_ON_THE_PAGE()
         {
             P.SHOW_PAGE(0);
             foreach (string INPUT in new[] { "dmx 1 77", "in 1 1", "bus 1 1", "out 1 1", "buf 1 Hallo" }) { P.STANDIN.INPUT(INPUT); }
@@ -35,7 +35,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J4_SCENE_AND_PROGRAM_BUTTONS_CALL_THEM()
+        public void SCENE_AND_PROGRAM_BUTTONS_CALL_THEM()
         {
             P.SHOW_PAGE(0);
             P.STANDIN.LAST_SCENE = 0;
@@ -49,7 +49,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J5_DMX_BUTTON_SWITCHES_THE_CHANNEL_BETWEEN_0_AND_MAX()
+        public void DMX_BUTTON_SWITCHES_THE_CHANNEL_BETWEEN_0_AND_MAX()
         {
             P.SHOW_PAGE(0);
             P.STANDIN.INPUT("dmx 2 0");
@@ -63,7 +63,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J6_OUTPORT_BUTTON_SWITCHES_THE_OUTPORT()
+        public void OUTPORT_BUTTON_SWITCHES_THE_OUTPORT()
         {
             P.SHOW_PAGE(0);
             P.STANDIN.INPUT("out 1 0");
@@ -75,7 +75,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J7_BUSPORT_PUSH_BUTTON_SENDS_1_ON_PRESS_AND_0_ON_RELEASE_AND_AN_INPORT_NOTHING()
+        public void BUSPORT_PUSH_BUTTON_SENDS_1_ON_PRESS_AND_0_ON_RELEASE_AND_AN_INPORT_NOTHING()
         {
             P.SHOW_PAGE(0);
             LCD.MOUSE_DOWN(LCD.LCDobject[5].OBJ_START_X + 20, LCD.LCDobject[5].OBJ_START_Y + 20);
@@ -90,7 +90,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J8_FADER_TOUCH_AND_DRAG_SET_THE_CHANNEL_AND_THE_BAR_FOLLOWS()
+        public void FADER_TOUCH_AND_DRAG_SET_THE_CHANNEL_AND_THE_BAR_FOLLOWS()
         {
             P.SHOW_PAGE(0);
             // the bar runs from START_X + 8 to END_X - 8: 4 + 8 .. 678 - 8, 658 wide
@@ -105,7 +105,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J9_COLOUR_PAD_SETS_THREE_CHANNELS_TO_THE_COLOUR_UNDER_THE_POINTER()
+        public void COLOUR_PAD_SETS_THREE_CHANNELS_TO_THE_COLOUR_UNDER_THE_POINTER()
         {
             P.SHOW_PAGE(1);
             int X = LCD.LCDobject[0].OBJ_START_X, Y = LCD.LCDobject[0].OBJ_START_Y + LCD.COLORPAD_Ystart;
@@ -119,7 +119,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J10_DMX_DOWN_STOP_UP_SEND_HALF_0_AND_MAX_AND_LIGHT()
+        public void DMX_DOWN_STOP_UP_SEND_HALF_0_AND_MAX_AND_LIGHT()
         {
             P.SHOW_PAGE(1);
             int AB = SLOT(_LCD_OBJECTtypes.SUB_DMX_DOWN), STOP = SLOT(_LCD_OBJECTtypes.SUB_DMX_STOP), AUF = SLOT(_LCD_OBJECTtypes.SUB_DMX_UP);
@@ -135,7 +135,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J11_PAGE_SELECT_SHOWS_THAT_PAGE()
+        public void PAGE_SELECT_SHOWS_THAT_PAGE()
         {
             P.SHOW_PAGE(0);
             LCD.LCDobject[0].BASE_INITIALIZED = false;
@@ -145,7 +145,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J12_SYSTEM_TIME_SHOWS_THE_CLOCK_AND_SAVES_THE_EDITED_ONE()
+        public void SYSTEM_TIME_SHOWS_THE_CLOCK_AND_SAVES_THE_EDITED_ONE()
         {
             P.STANDIN.CLOCK = new byte[] { 0x30, 0x59, 0x23, 7, 0x31, 0x12, 0x99, 0, 0 };
             P.SHOW_PAGE(2);
@@ -163,7 +163,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J13_TIMER_ADJUST_SHOWS_THE_TRIGGER_TIME_AND_SAVES_THE_EDITED_ONE()
+        public void TIMER_ADJUST_SHOWS_THE_TRIGGER_TIME_AND_SAVES_THE_EDITED_ONE()
         {
             P.STANDIN.TRIGGER[0] = new byte[] { 0x80, 0x80, 0xB0, 0x87, 0x81, 0, 0, 0 };
             P.SHOW_PAGE(2);

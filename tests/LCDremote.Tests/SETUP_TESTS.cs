@@ -14,7 +14,7 @@ namespace LCDremote.Tests
         public SETUP_TESTS(PROGRAM FIXTURE) { P = FIXTURE; }
 
         [Fact]
-        public void J14_SETUP_OK_KEEPS_ALL_NINE_AND_SHOWS_THE_NEW_CONTROLLERS_PAGE()
+        public void SETUP_OK_KEEPS_ALL_NINE_AND_SHOWS_THE_NEW_CONTROLLERS_PAGE()
         {
             P.SHOW_PAGE(0);
             CONTROLLER SECOND = PROGRAM.NEW_STANDIN(0);

@@ -19,7 +19,7 @@ namespace LCDremote.Tests
         public START_TESTS(PROGRAM FIXTURE) { P = FIXTURE; }
 
         [Fact]
-        public void J1_START_SHOWS_THE_START_PAGE_IN_ITS_CELLS_AND_COLOURS()
+        public void START_SHOWS_THE_START_PAGE_IN_ITS_CELLS_AND_COLOURS()
         {
             P.SHOW_PAGE(0);
             Assert.Equal(new Size(1024, 600), P.FORM.ClientSize);
@@ -37,7 +37,7 @@ namespace LCDremote.Tests
         }
 
         [Fact]
-        public void J2_RECONNECTS_BY_ITSELF_AND_SHOWS_THE_PAGE_AGAIN()
+        public void RECONNECTS_BY_ITSELF_AND_SHOWS_THE_PAGE_AGAIN()
         {
             P.SHOW_PAGE(0);
             int PORT = P.STANDIN.PORT;
